@@ -57,7 +57,7 @@ public class CarAI : MonoBehaviour {
 	/// Length per size, used as size - 1. Two cars of sizes 1 and 2 are kept (4 + 5) / 2 + 1 = 5.5
 	/// units apart, centre to centre.
 	/// </summary>
-	public static float[] carLength = new float[3]{4f, 5f, 9f};
+	public static float[] carLength = new float[4]{4f, 5f, 9f, 12f};
 	
 	/* textures for car*/
 	public Texture[] car1Black;

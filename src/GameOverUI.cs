@@ -150,11 +150,12 @@ public class GameOverUI : MonoBehaviour
             }
         }
 
-        // Menu and Replay appear only once all three counters have finished.
+        // Menu, Replay and Submit appear only once all three counters have finished.
         if (scoreTemp == 0 && coinsTemp == 0 && tempProgressBarTotalValue <= 0)
         {
             menuBtn.SetActive(true);
             replayBtn.SetActive(true);
+            submitBtn.SetActive(true);
         }
     }
 

@@ -17,6 +17,7 @@ public class HomePageUI : MonoBehaviour
     public GameObject settingPlane;
     public GameObject rankPlane;
     public GameObject helpPlane;
+    public GameObject quitPlane;
 
     float startTime = 4f;
     float changeIconTime = 5f;
@@ -40,6 +41,12 @@ public class HomePageUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The back key opens the quit dialog; F12 stands in for it off Android.
+        if ((Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape)) || Input.GetKeyDown(KeyCode.F12))
+        {
+            quitPlane.SetActive(true);
+            Common.isSetting = true;
+        }
         startTime -= Time.deltaTime;
         if (startTime <= 0)
         {

@@ -41,6 +41,8 @@ public class OldDataTransplant
 		if(File.Exists(fileLocation + "/" + fileName))
 		{
 			PlayerModel playerModel = new PlayerModel();
+			playerModel.unlockMoto = "1#0#0#0#0#0#0#";
+			playerModel.unlockScene = "1#0#0#0#0#";
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(fileLocation+"/"+fileName);
 
@@ -72,8 +74,8 @@ public class OldDataTransplant
 
 			#region 这部分根据最大分数或者游戏时间判断解锁, 当时的第一个分数判断是基础，里程碑
 			// The tiers run in rising order and each later match overwrites both unlock strings,
-			// so the highest tier reached wins. If no tier matches, unlockScene and unlockMoto are
-			// never assigned by this method.
+			// so the highest tier reached wins. If no tier matches, the fresh defaults set above stay:
+			// only the first bike and the first scene are open.
 			if(runTime >= 30 || highestScore >= 10000)
 			{
 				if(runTime >= 50 || highestScore >= 18000)
