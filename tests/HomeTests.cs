@@ -151,7 +151,7 @@ public class HomeTests
         Assert.InRange(ranks[you], 3001, 4000);
         Assert.Equal((60000, (ranks[you] - 1) % 10), (scores[you], you));
         Assert.Equal(scores.OrderByDescending(s => s), scores);
-        Assert.Equal((Color.green, 30), (Driver.Text("Row" + (you + 1) + "/Name") == "You" ? Driver.Obj("Row" + (you + 1) + "/Name").GetComponent<UILabel>().color : Color.white,
+        Assert.Equal((Color.green, 30), (Driver.Obj("Row" + (you + 1) + "/Name").GetComponent<UILabel>().color,
             Driver.Obj("Row" + (you + 1) + "/Score").GetComponent<UILabel>().fontSize));
         Assert.Equal(9, Enumerable.Range(1, 10).Count(i => Driver.Obj("Row" + i + "/Rank").GetComponent<UILabel>().color.Equals(Color.white)));
     }
