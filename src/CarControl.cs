@@ -14,7 +14,7 @@ public class CarControl : MonoBehaviour
     public CarAI[] cars;
     public Tips tips;
     public float firstCarDistance = 60f;
-    private float lastCarZ;
+    private CarAI lastCar;
 
     void Update()
     {
@@ -49,14 +49,20 @@ public class CarControl : MonoBehaviour
             car.turnDirection = Random.Range(0, 2);
         }
         car.isTurn = Random.Range(0, 3) == 0;
-        car.startToTurnDistance = Random.Range(20f, 40f);
+        car.startToTurnDistance = Random.Range(40f, 60f);
         car.turnCompleted = false;
         car.startToRestore = false;
         car.changeMaterialsFinished = false;
 
-        lastCarZ = Mathf.Max(MotoControl.currentPostion.z + firstCarDistance, lastCarZ + Random.Range(12f, 25f));
+        // Ahead of the last car placed, where it is now: the cars have driven on since.
+        float z = MotoControl.currentPostion.z + firstCarDistance;
+        if (lastCar != null)
+        {
+            z = Mathf.Max(z, lastCar.transform.position.z + Random.Range(45f, 60f));
+        }
+        lastCar = car;
         float y = car.size == 4 ? car4Y[Common.gameRoad] : initCarY;
-        car.transform.position = new Vector3((car.roadway - 2) * 2f, y, lastCarZ);
+        car.transform.position = new Vector3((car.roadway - 2) * 2f, y, z);
         car.transform.rotation = new Quaternion(0, 1, 0, 0);
 
         car.transform.renderer.enabled = true;

@@ -19,7 +19,7 @@ public class MotoControl : MonoBehaviour
     public float acceleration = 2f;
     public float steerSpeed = 4f;
     public float roadHalfWidth = 3f;    // lanes sit at x -2, 0 and 2
-    public float levelDistance = 1000f;
+    public float levelDistance = 500f;
     private HashSet<GameObject> passedCars = new HashSet<GameObject>();
 
     void Start()

@@ -78,10 +78,12 @@ public class RideTests
         Assert.All(cars.Where(c => c.isTurn), c => Assert.Equal(c.roadway == 1 ? 1 : c.roadway == 3 ? 0 : c.turnDirection, c.turnDirection));
         Assert.Equal(cars.Any(c => c.isTurn), Driver.Active("BeCareful"));
         cars[0].transform.position = new Vector3(0, 1, -31);
+        // The last car placed has driven on since: the next one goes ahead of where it is now.
+        cars[9].transform.position += new Vector3(0, 0, 100);
         PlayerLoop.Frame();
         Assert.False(cars[0].isEnable || cars[0].renderer.enabled || cars[0].GetComponent<BoxCollider>().enabled);
         PlayerLoop.Frame();
-        Assert.True(cars[0].isEnable && cars[0].transform.position.z > cars.Skip(1).Max(c => c.transform.position.z) - 1);
+        Assert.True(cars[0].isEnable && cars[0].transform.position.z >= cars[9].transform.position.z + 45);
     }
 
     [Fact]
