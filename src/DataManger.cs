@@ -52,12 +52,12 @@ public class DataManger
             model.unlockCoins = 0;
 
         if (elementMoto.HasAttribute("scoreBonus"))
-            model.scoreBonus = float.Parse(elementMoto.GetAttribute("scoreBonus"));
+            model.scoreBonus = float.Parse(elementMoto.GetAttribute("scoreBonus"), System.Globalization.CultureInfo.InvariantCulture);
         else
             model.scoreBonus = 0.0f;
 
         if (elementMoto.HasAttribute("coinsBonus"))
-            model.coinsBonus = float.Parse(elementMoto.GetAttribute("coinsBonus"));
+            model.coinsBonus = float.Parse(elementMoto.GetAttribute("coinsBonus"), System.Globalization.CultureInfo.InvariantCulture);
         else
             model.coinsBonus = 0.0f;
 

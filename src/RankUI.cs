@@ -219,7 +219,7 @@ public class RankUI : MonoBehaviour
 			tempModel.rank = i + 1;
 			tempModel.playerName = Generate (0);
 			// Scores fall by a random 5000 to 7999 steps per row, starting from 954717.
-			tempModel.score = 954717 - i * Random.Range (5000, 8000);
+			tempModel.score = i == 0 ? 954717 : m_list [i - 1].score - Random.Range (5000, 8000);
 			m_list.Add (tempModel);
 		}
 		m_list.Sort (new CComparer ());

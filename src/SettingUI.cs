@@ -59,15 +59,15 @@ public class SettingUI : MonoBehaviour {
     private void BtnClick(GameObject obj){
         switch(obj.name){
             case "LeftAndRight":    ///左右模式
-                // Both mode buttons flip the same flag rather than set it. The flag is stored as
-                // "True" or "False" from bool.ToString.
-                Common.isJoystick = !Common.isJoystick;
+                // Each mode button sets its own mode. The flag is stored as "True" or "False" from
+                // bool.ToString.
+                Common.isJoystick = true;
                 GameStatus.SetJoystickStatus(Common.isJoystick.ToString());
                 ChangeStatus();
                 break;
 
             case "Grv": ///重力模式
-                Common.isJoystick = !Common.isJoystick;
+                Common.isJoystick = false;
                 GameStatus.SetJoystickStatus(Common.isJoystick.ToString());
                 ChangeStatus();
                 break;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -28,6 +29,7 @@ public static class Driver
         Common.showADTimes = 0;
         Common.icon = Common.bigIcon = null;
         Time.timeScale = 1;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Input.Hold(null);
         Input.acceleration = Vector3.zero;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

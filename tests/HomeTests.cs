@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -58,7 +59,7 @@ public class HomeTests
     [Fact]
     public void BikeSelectionBrowsesRenamesAndStarts()
     {
-        Driver.Start();
+        Driver.Start(settings: () => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
         Driver.Do("click SelectMoto", "click Right", "click Right");
         Assert.True(Driver.Active("Moto3") && !Driver.Active("Moto1") && Driver.Active("Lock"));
         Assert.Equal(("Score Bonus: 20%", "Coins Bonus: 10%", "5000", "UNLOCK"), (Driver.Text("ScoreBonus"), Driver.Text("CoinsBonus"),
@@ -137,6 +138,14 @@ public class HomeTests
         Assert.Equal("954717", Driver.Text("Row1/Score"));
         Driver.Do("click Close");
         Assert.False(Driver.Active("RankPlane") || Common.isSetting);
+        // Each load draws new steps; five loads all but surely show a row above the one before if the steps do not add up.
+        for (int load = 0; load < 5; load++)
+        {
+            Driver.Start();
+            Driver.Do("click Rank", "wait 6");
+            int[] scores = Enumerable.Range(1, 10).Select(i => int.Parse(Driver.Text("Row" + i + "/Score"))).ToArray();
+            Assert.Equal(scores.OrderByDescending(s => s), scores);
+        }
     }
 
     [Fact]
