@@ -73,10 +73,10 @@ public class HomePageUI : MonoBehaviour
     }
     void Init()
     {
-        // A value of -1 uses the platform default frame rate, and a sleepTimeout of -1 keeps the
-        // screen from dimming.
+        // A value of -1 uses the platform default frame rate, and NeverSleep keeps the screen from
+        // dimming.
         Application.targetFrameRate = -1;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         DataManger.GetInstance().GetPlayerInfo();
 
         UIEventListener.Get(play).onClick = BtnClick;

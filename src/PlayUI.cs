@@ -40,8 +40,8 @@ public class PlayUI : MonoBehaviour
 
 	private void Init ()
 	{
-		// -1 is Unity's SleepTimeout.NeverSleep, so the screen stays on during a ride.
-		Screen.sleepTimeout = -1;
+		// The screen stays on during a ride.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		player = DataManger.GetInstance ().GetPlayerInfo ();
 		player.score = 0;
 		player.coins = 50;

@@ -69,6 +69,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public enum RuntimePlatform { Android }
 
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
