@@ -14,7 +14,7 @@ public class CameraControl : MonoBehaviour {
 	
 	private float changeStartTime;
 	
-	private int cameraStatus = 1;
+	private int cameraStatus = (int)CameraStatus.COMMON;
 	
 	private Vector3 crashPostion;
 	
