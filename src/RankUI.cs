@@ -66,7 +66,7 @@ public class RankUI : MonoBehaviour
 		if (player.score <= 0)
 			m_list = GetTop10 ();
 		else
-			m_list = GetRank ((int)player.bestSocre);
+			m_list = GetRank (player.bestSocre);
 		if (m_list != null && m_list.Count > 0) {
 			// rankUI must have at least as many rows as the list, which is always 10.
 			for (int i=0; i<m_list.Count; i++) {

@@ -52,7 +52,7 @@ public class SelectSceneUI: MonoBehaviour {
         coins.text = player.totalCoins + "";//筹码
         // Fill ratio toward the next level, e.g. 150 of 300 exp gives 0.5. Float division means a
         // zero divisor yields infinity or NaN, not an exception.
-        pb.value = (float)player.playerTotalExp /(float)(DataSupport.lvUpExp(player.playerLevel));   //经验
+        pb.value = (float)player.playerTotalExp /DataSupport.lvUpExp(player.playerLevel);   //经验
         lv.text = "lv."+player.playerLevel; //等级
 
         CheckStatus(); //更新场景状态
