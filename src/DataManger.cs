@@ -39,10 +39,10 @@ public class DataManger
         xml.XmlResolver = null;
         TextAsset text = Resources.Load("GameConfig/Moto") as TextAsset;
         xml.LoadXml(text.text);
-        XmlNode nodeScore = xml.SelectSingleNode("Motos");
+        XmlNode nodeMotos = xml.SelectSingleNode("Motos");
         // The element name comes from the index, so index 2 reads <Moto2>. If that element is
         // absent, the cast yields null and the attribute checks below throw.
-        XmlElement elementMoto = (XmlElement)nodeScore.SelectSingleNode("Moto" + index);
+        XmlElement elementMoto = (XmlElement)nodeMotos.SelectSingleNode("Moto" + index);
 
         // A missing attribute falls back to zero, but a present attribute with unparseable text
         // throws.
@@ -71,18 +71,18 @@ public class DataManger
         xml.XmlResolver = null;
         TextAsset text = Resources.Load("GameConfig/Scene") as TextAsset;
         xml.LoadXml(text.text);
-        XmlNode nodeScore = xml.SelectSingleNode("Scenes");
+        XmlNode nodeScenes = xml.SelectSingleNode("Scenes");
         // The element name comes from the index, so index 1 reads <Scene1>. A missing element
         // throws on the checks below.
-        XmlElement elementMoto = (XmlElement)nodeScore.SelectSingleNode("Scene" + index);
+        XmlElement elementScene = (XmlElement)nodeScenes.SelectSingleNode("Scene" + index);
 
-        if (elementMoto.HasAttribute("name"))
-            model.name = elementMoto.GetAttribute("name");
+        if (elementScene.HasAttribute("name"))
+            model.name = elementScene.GetAttribute("name");
         else
             model.name = "?????";
 
-        if (elementMoto.HasAttribute("unlockLv"))
-            model.unlockLv = int.Parse(elementMoto.GetAttribute("unlockLv"));
+        if (elementScene.HasAttribute("unlockLv"))
+            model.unlockLv = int.Parse(elementScene.GetAttribute("unlockLv"));
         else
             model.unlockLv = 0;
 

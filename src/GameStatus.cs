@@ -57,9 +57,9 @@ public class GameStatus
         return bool.Parse(PlayerPrefs.GetString("VisualAngleStatus", "true"));
     }
 
-    public static void SetVisualAngleStatus(string isVibrate)
+    public static void SetVisualAngleStatus(string isVisualAngle)
     {
-        PlayerPrefs.SetString("VisualAngleStatus", isVibrate);
+        PlayerPrefs.SetString("VisualAngleStatus", isVisualAngle);
     }
 
     public static bool GetJoystickStatus()
