@@ -23,8 +23,7 @@ public class GameData : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(key))
         {
-             T obj = JsonMapper.ToObject<T>(PlayerPrefs.GetString(key));
-             return obj;
+             return JsonMapper.ToObject<T>(PlayerPrefs.GetString(key));
         }
 
         // A missing key returns default(T), which is null for class types.
@@ -35,8 +34,7 @@ public class GameData : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(key))
         {
-            T obj = JsonMapper.ToObject<T>(PlayerPrefs.GetString(key));
-            return obj;
+            return JsonMapper.ToObject<T>(PlayerPrefs.GetString(key));
         }
 
         // A missing key returns the caller's default rather than default(T).
